@@ -1,0 +1,7 @@
+using evveVan.Engine;
+internal class InternalIndexJobUtil
+{
+	public InternalIndexJobUtil()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Sitecore.Modules.evveVan.Core
+{
+	public interface IIndexer
+	{
+		void Execute();
+		object Implementation();
+	}
+}

@@ -1,0 +1,8 @@
+namespace Sitecore.SeoToolkit.Service
+{
+  public enum KeywordOccurrence
+  {
+    All,
+    MoreThanOnce
+  }
+}
