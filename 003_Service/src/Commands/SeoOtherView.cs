@@ -5,7 +5,6 @@ namespace Sitecore.SeoToolkit.Commands
   using Sitecore.Shell;
   using Sitecore.Shell.Applications.WebEdit.Commands;
   using Sitecore.Shell.Framework.Commands;
-  using Sitecore.Shell.Framework.Commands.AnalyzeItem;
   using Sitecore.Web.UI;
 
   public class SeoOtherView : OtherViews

@@ -1,0 +1,49 @@
+// Stand-in for the Sitecore host's API (Sitecore.Kernel): settings and the database factory.
+namespace Sitecore.Configuration
+{
+  using System.Collections.Generic;
+  using System.Configuration;
+  using Sitecore.Data;
+
+  public static class Settings
+  {
+    /// <summary>The test assembly's config, read directly: outside a hosted site System.Web would look for a Web.config.</summary>
+    private static readonly System.Lazy<KeyValueConfigurationCollection> appConfig = new System.Lazy<KeyValueConfigurationCollection>(() =>
+      ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = System.AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None).AppSettings.Settings);
+
+    public static string GetSetting(string name)
+    {
+      return GetSetting(name, string.Empty);
+    }
+
+    public static string GetSetting(string name, string defaultValue)
+    {
+      if (System.Web.Hosting.HostingEnvironment.IsHosted)
+      {
+        return ConfigurationManager.AppSettings[name] ?? defaultValue;
+      }
+
+      KeyValueConfigurationElement setting = appConfig.Value[name];
+      return setting != null ? setting.Value : defaultValue;
+    }
+  }
+
+  public static class Factory
+  {
+    private static readonly Dictionary<string, Database> databases = new Dictionary<string, Database>();
+
+    public static Database GetDatabase(string name)
+    {
+      lock (databases)
+      {
+        Database database;
+        if (!databases.TryGetValue(name, out database))
+        {
+          databases[name] = database = new Database(name);
+        }
+
+        return database;
+      }
+    }
+  }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the Sitecore host's API (Sitecore.Kernel): request helpers, query strings, images.
+namespace Sitecore.Web
+{
+  using System.Web;
+
+  public static class WebUtil
+  {
+    public static string GetQueryString(string key)
+    {
+      return GetQueryString(key, string.Empty);
+    }
+
+    public static string GetQueryString(string key, string defaultValue)
+    {
+      HttpContext current = HttpContext.Current;
+      return (current != null ? current.Request.QueryString[key] : null) ?? defaultValue;
+    }
+
+    public static string GetCookieValue(string key)
+    {
+      HttpContext current = HttpContext.Current;
+      HttpCookie cookie = current != null ? current.Request.Cookies[key] : null;
+      return cookie != null ? cookie.Value : null;
+    }
+  }
+}
+
+namespace Sitecore.Text
+{
+  using System.Collections.Specialized;
+  using System.Web;
+
+  public class UrlString
+  {
+    private readonly string path;
+
+    private readonly NameValueCollection parameters;
+
+    public UrlString(string url)
+    {
+      int question = url.IndexOf('?');
+      this.path = question < 0 ? url : url.Substring(0, question);
+      this.parameters = HttpUtility.ParseQueryString(question < 0 ? string.Empty : url.Substring(question + 1));
+    }
+
+    public string this[string key]
+    {
+      get { return this.parameters[key]; }
+      set { this.parameters[key] = value; }
+    }
+
+    public override string ToString()
+    {
+      string query = this.parameters.ToString();
+      return query.Length == 0 ? this.path : this.path + "?" + query;
+    }
+  }
+}
+
+namespace Sitecore.Web.UI
+{
+  public enum ImageDimension
+  {
+    id16x16,
+    id24x24,
+    id32x32,
+    id48x48
+  }
+}
+
+namespace Sitecore.Resources
+{
+  using System.Text.RegularExpressions;
+  using Sitecore.Web.UI;
+
+  public static class Images
+  {
+    /// <summary>The themed icon URL of an icon path, at the given size.</summary>
+    public static string GetThemedImageSource(string path, ImageDimension dimension)
+    {
+      string size = dimension.ToString().Substring(2);
+      return "/~/icon/" + Regex.Replace(path ?? string.Empty, @"\d+x\d+", size);
+    }
+  }
+}
