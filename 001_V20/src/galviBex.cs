@@ -150,7 +150,7 @@ namespace std {
 }
 
 namespace evveVan.Engine {
- public class Server : IDisposable
+ public partial class Server : IDisposable
  {
   private void OnDestroy()
    {
@@ -237,7 +237,7 @@ public void Dispose() {
   }
  }
 
- public class SearchResults : DisposableObject
+ public partial class SearchResults : DisposableObject
  {
   private void OnDestroy()
    { ApiObjectCounter.OnDelete( ApiObjectCounter.ApiObjectType.otSearchResults ); }

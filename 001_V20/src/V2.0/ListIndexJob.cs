@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 namespace evveVan.Engine
 {
-	public class ListIndexJob : NetJobBase
+	public partial class ListIndexJob : NetJobBase
 	{
 		private string indexPath;
 		private string outputFile;

@@ -2,7 +2,7 @@ using System.Collections.Specialized;
 using System.Runtime.InteropServices;
 namespace evveVan.Engine
 {
-	public class SearchJob : NetJobBase
+	public partial class SearchJob : NetJobBase
 	{
 		private string request;
 		public StringCollection IndexesToSearch;

@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 using System.Threading;
 namespace evveVan.Engine
 {
-	public class IndexJob : NetJobBase
+	public partial class IndexJob : NetJobBase
 	{
 		protected unsafe CApiIndexJobForNet* indexJob;
 		private bool actionAdd;
