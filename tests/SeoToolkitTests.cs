@@ -141,13 +141,18 @@ namespace Tests
           + "<link controlID=\"broken\">http://127.0.0.1:" + closedPort + "/</link></links></request>";
 
         string first = new LinksService(HttpUtility.UrlEncode(request)).Respond();
-        StringAssert.Contains("{controlID: 'broken', broken:true, reason:'", first);
-        StringAssert.DoesNotContain("good", first);
+        StringAssert.DoesNotContain("good", first, "the good link answers after two seconds");
         StringAssert.EndsWith("\"isFinishedCurrentJob\": \"false\"}", first);
 
         string jobId = first.Split(new[] { "\"jobID\": \"" }, StringSplitOptions.None)[1].Split('"')[0];
-        string rest = new LinksService("<request><jobID>" + jobId + "</jobID></request>").Respond();
+        string rest = first;
+        for (int poll = 0; poll < 20 && !rest.EndsWith("\"true\"}"); poll++)
+        {
+          rest = new LinksService("<request><jobID>" + jobId + "</jobID></request>").Respond();
+        }
+
         StringAssert.Contains("{controlID: 'good', broken:false, reason:'22 bytes'}", rest);
+        StringAssert.Contains("{controlID: 'broken', broken:true, reason:'", rest);
         StringAssert.EndsWith("\"jobID\": \"" + jobId + "\", \"isFinishedCurrentJob\": \"true\"}", rest);
       }
       finally
