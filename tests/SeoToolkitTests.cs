@@ -48,13 +48,6 @@ namespace Tests
       return HttpContext.Current = context;
     }
 
-    [OneTimeSetUp]
-    public void HostAspNet()
-    {
-      AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-      AppDomain.CurrentDomain.SetData(".appVPath", "/");
-    }
-
     [TearDown]
     public void ResetContext()
     {
@@ -122,23 +115,10 @@ namespace Tests
     [Test]
     public void LinksServiceChecksLinksInABackgroundJob()
     {
-      var listener = new HttpListener();
-      int port = FreePort(), closedPort = FreePort();
-      listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-      listener.Start();
-      var server = new Thread(() =>
+      using (var server = new PageServer("<html>it's here</html>", 2000))
       {
-        HttpListenerContext context = listener.GetContext();
-        Thread.Sleep(2000);
-        byte[] body = System.Text.Encoding.UTF8.GetBytes("<html>it's here</html>");
-        context.Response.OutputStream.Write(body, 0, body.Length);
-        context.Response.Close();
-      });
-      server.Start();
-      try
-      {
-        string request = "<request><links><link controlID=\"good\">http://127.0.0.1:" + port + "/page.html</link>"
-          + "<link controlID=\"broken\">http://127.0.0.1:" + closedPort + "/</link></links></request>";
+        string request = "<request><links><link controlID=\"good\">" + server.Url + "page.html</link>"
+          + "<link controlID=\"broken\">http://127.0.0.1:" + PageServer.FreePort() + "/</link></links></request>";
 
         string first = new LinksService(HttpUtility.UrlEncode(request)).Respond();
         StringAssert.DoesNotContain("good", first, "the good link answers after two seconds");
@@ -154,11 +134,6 @@ namespace Tests
         StringAssert.Contains("{controlID: 'good', broken:false, reason:'22 bytes'}", rest);
         StringAssert.Contains("{controlID: 'broken', broken:true, reason:'", rest);
         StringAssert.EndsWith("\"jobID\": \"" + jobId + "\", \"isFinishedCurrentJob\": \"true\"}", rest);
-      }
-      finally
-      {
-        server.Join();
-        listener.Stop();
       }
     }
 
@@ -292,15 +267,6 @@ namespace Tests
       var args = new GetQueryStateArgs { CommandContext = context, CommandName = name, CommandState = CommandState.Enabled };
       new HideRibbonButtons().Process(args);
       return args.CommandState;
-    }
-
-    private static int FreePort()
-    {
-      var socket = new TcpListener(IPAddress.Loopback, 0);
-      socket.Start();
-      int port = ((IPEndPoint)socket.LocalEndpoint).Port;
-      socket.Stop();
-      return port;
     }
   }
 }

@@ -25,6 +25,8 @@ namespace Sitecore.Shell.Framework.Commands
   public class CommandContext
   {
     public ItemUri RibbonSourceUri { get; set; }
+
+    public Sitecore.Data.Items.Item[] Items { get; set; }
   }
 
   public enum CommandState
@@ -49,6 +51,26 @@ namespace Sitecore.Shell.Framework.Commands
       var command = (Command)Activator.CreateInstance(type);
       command.Name = name;
       return command;
+    }
+  }
+}
+
+namespace Sitecore.Shell.Framework
+{
+  using Sitecore.Data.Items;
+  using Sitecore.Shell.Framework.Commands;
+  using Sitecore.Web.UI.Sheer;
+
+  public static class Dispatcher
+  {
+    /// <summary>Runs the command registered under the message's name on the item.</summary>
+    public static void Dispatch(Message message, Item item)
+    {
+      Command command = CommandManager.GetCommand(message.Name);
+      if (command != null)
+      {
+        command.Execute(new CommandContext { Items = new[] { item } });
+      }
     }
   }
 }

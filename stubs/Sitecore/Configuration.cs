@@ -7,10 +7,6 @@ namespace Sitecore.Configuration
 
   public static class Settings
   {
-    /// <summary>The test assembly's config, read directly: outside a hosted site System.Web would look for a Web.config.</summary>
-    private static readonly System.Lazy<KeyValueConfigurationCollection> appConfig = new System.Lazy<KeyValueConfigurationCollection>(() =>
-      ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = System.AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None).AppSettings.Settings);
-
     public static string GetSetting(string name)
     {
       return GetSetting(name, string.Empty);
@@ -23,7 +19,9 @@ namespace Sitecore.Configuration
         return ConfigurationManager.AppSettings[name] ?? defaultValue;
       }
 
-      KeyValueConfigurationElement setting = appConfig.Value[name];
+      // outside a hosted site System.Web would look for a Web.config: the running config is read directly
+      var map = new ExeConfigurationFileMap { ExeConfigFilename = System.AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+      KeyValueConfigurationElement setting = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings[name];
       return setting != null ? setting.Value : defaultValue;
     }
   }

@@ -44,11 +44,28 @@ namespace Sitecore
       set { database = value; }
     }
 
+    public static Database ContentDatabase
+    {
+      get { return Factory.GetDatabase("master"); }
+    }
+
+    /// <summary>The shell site for pages under /sitecore/shell, else the website.</summary>
+    public static Sites.SiteContext Site
+    {
+      get
+      {
+        HttpContext current = HttpContext.Current;
+        return current != null && current.Request.Path.StartsWith("/sitecore/shell", System.StringComparison.OrdinalIgnoreCase)
+          ? new Sites.SiteContext { Name = "shell", VirtualFolder = "/sitecore/shell", Database = Factory.GetDatabase("core") }
+          : new Sites.SiteContext { Name = "website", VirtualFolder = "/", Database = Factory.GetDatabase("web") };
+      }
+    }
+
     public static ClientPage ClientPage
     {
       get
       {
-        var page = Items["sc_clientpage"] as ClientPage;
+        var page = (HttpContext.Current != null ? HttpContext.Current.Handler as ClientPage : null) ?? Items["sc_clientpage"] as ClientPage;
         if (page == null)
         {
           Items["sc_clientpage"] = page = new ClientPage();

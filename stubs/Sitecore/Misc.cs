@@ -88,3 +88,131 @@ namespace Sitecore.Links
     public Language Language { get; set; }
   }
 }
+
+namespace Sitecore
+{
+  using System;
+  using System.IO;
+  using System.Web;
+
+  public static class MainUtil
+  {
+    /// <summary>The file path of a site path (a relative one from the current page's folder), or under the base directory outside a request.</summary>
+    public static string MapPath(string path)
+    {
+      HttpContext current = HttpContext.Current;
+      return current != null ? current.Request.MapPath(path) : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path.TrimStart('/'));
+    }
+
+    public static int GetInt(string value, int defaultValue)
+    {
+      int result;
+      return int.TryParse(value, out result) ? result : defaultValue;
+    }
+  }
+}
+
+namespace Sitecore.Diagnostics
+{
+  using System;
+
+  public static class Log
+  {
+    public static void Error(string message, object owner)
+    {
+      Console.Error.WriteLine("ERROR " + message);
+    }
+  }
+
+  public static class EventDispatcher
+  {
+    public static void DispatchError(string message, object[] parameters)
+    {
+      Log.Error(string.Format(message, parameters), null);
+    }
+  }
+}
+
+namespace Sitecore.SecurityModel
+{
+  /// <summary>Switches off the security checks while it lives; the in-memory databases have none.</summary>
+  public class SecurityDisabler : System.IDisposable
+  {
+    public void Dispose()
+    {
+    }
+  }
+}
+
+namespace Sitecore.Reflection
+{
+  public static class ReflectionUtil
+  {
+    public static void SetProperty(object obj, string name, object value)
+    {
+      obj.GetType().GetProperty(name).SetValue(obj, value, null);
+    }
+  }
+}
+
+namespace Sitecore.Sites
+{
+  using Sitecore.Data;
+
+  public class SiteContext
+  {
+    public string Name { get; set; }
+
+    public string VirtualFolder { get; set; }
+
+    public Database Database { get; set; }
+  }
+}
+
+namespace Sitecore.Xml
+{
+  using System.Xml;
+
+  /// <summary>Builds an XML document under a sitecore root element.</summary>
+  public class Packet
+  {
+    private XmlNode current;
+
+    public Packet() : this(true)
+    {
+    }
+
+    public Packet(bool createRoot)
+    {
+      this.XmlDocument = new XmlDocument();
+      this.current = this.XmlDocument.AppendChild(this.XmlDocument.CreateElement("sitecore"));
+    }
+
+    public XmlDocument XmlDocument { get; private set; }
+
+    public void StartElement(string name)
+    {
+      this.current = this.current.AppendChild(this.XmlDocument.CreateElement(name));
+    }
+
+    public void EndElement()
+    {
+      this.current = this.current.ParentNode;
+    }
+
+    public void SetAttribute(string name, string value)
+    {
+      ((XmlElement)this.current).SetAttribute(name, value);
+    }
+
+    public void SetValue(string value)
+    {
+      this.SetValue(value, true);
+    }
+
+    public void SetValue(string value, bool encode)
+    {
+      this.current.AppendChild(this.XmlDocument.CreateTextNode(value));
+    }
+  }
+}

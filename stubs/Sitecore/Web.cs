@@ -16,6 +16,23 @@ namespace Sitecore.Web
       return (current != null ? current.Request.QueryString[key] : null) ?? defaultValue;
     }
 
+    /// <summary>The URL with the current request's scheme and host where it has none.</summary>
+    public static string GetFullUrl(string url)
+    {
+      HttpContext current = HttpContext.Current;
+      string host = current != null ? current.Request.Url.GetLeftPart(System.UriPartial.Authority) : "http://localhost";
+      return url.Contains("://") ? url : host + "/" + url.TrimStart('/');
+    }
+
+    /// <summary>Downloads the page.</summary>
+    public static string ExecuteWebPage(string url)
+    {
+      using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+      {
+        return client.DownloadString(url);
+      }
+    }
+
     public static string GetCookieValue(string key)
     {
       HttpContext current = HttpContext.Current;
@@ -49,6 +66,16 @@ namespace Sitecore.Text
       set { this.parameters[key] = value; }
     }
 
+    public void Add(string key, string value)
+    {
+      this.parameters[key] = value;
+    }
+
+    public void Remove(string key)
+    {
+      this.parameters.Remove(key);
+    }
+
     public override string ToString()
     {
       string query = this.parameters.ToString();
@@ -72,6 +99,15 @@ namespace Sitecore.Resources
 {
   using System.Text.RegularExpressions;
   using Sitecore.Web.UI;
+
+  public static class Resource
+  {
+    /// <summary>A new web control of the named type of Sitecore.Web.UI.WebControls.</summary>
+    public static System.Web.UI.Control GetWebControl(string name)
+    {
+      return (System.Web.UI.Control)System.Activator.CreateInstance(typeof(Resource).Assembly.GetType("Sitecore.Web.UI.WebControls." + name, true));
+    }
+  }
 
   public static class Images
   {

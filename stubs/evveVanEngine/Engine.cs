@@ -78,6 +78,8 @@ internal static unsafe partial class Engine
 {
 	internal const string SummaryFile = "Index_LastUpdateSummary.htm", ErrorsFile = "Index_LastUpdateErrors.htm";
 	internal static readonly Analyzer Analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_48);
+	/// <summary>The order of sort keys: texts by their characters' codes, numbers by value.</summary>
+	internal static readonly IComparer<IComparable> Order = Comparer<IComparable>.Create((x, y) => x is string ? string.CompareOrdinal((string)x, (string)y) : x.CompareTo(y));
 
 	internal static string LuceneFolder(string indexPath) { return Path.Combine(indexPath, "evveVan.lucene"); }
 

@@ -157,8 +157,7 @@ internal unsafe partial class Module1
 	{
 		EngineWordList words = WordList(h);
 		Func<string[], IComparable> key = (flags & (int)SortFlags.dtsSortByHits) != 0 ? (Func<string[], IComparable>)(w => int.Parse(w[1], CultureInfo.InvariantCulture)) : w => w[0];
-		var comparer = Comparer<IComparable>.Create((x, y) => x is string ? string.CompareOrdinal((string)x, (string)y) : x.CompareTo(y));
-		words.Words = ((flags & (int)SortFlags.dtsSortAscending) != 0 ? words.Words.OrderBy(key, comparer) : words.Words.OrderByDescending(key, comparer)).ToList();
+		words.Words = ((flags & (int)SortFlags.dtsSortAscending) != 0 ? words.Words.OrderBy(key, Engine.Order) : words.Words.OrderByDescending(key, Engine.Order)).ToList();
 		return true;
 	}
 	internal static void dtsWLB_SetFlags(long h, int flags) { dtsWLB_SetFlags((void*)h, flags); }

@@ -150,7 +150,7 @@ internal static unsafe partial class Engine
 		else if ((flags & SortFlags.dtsSortBySize) != 0) key = d => long.Parse(d["_size"], CultureInfo.InvariantCulture);
 		else if ((flags & SortFlags.dtsSortByTitle) != 0) key = d => d["_title"];
 		else key = d => d.HitCount;
-		List<EngineDoc> sorted = ((flags & SortFlags.dtsSortAscending) != 0 ? results.Docs.OrderBy(key) : results.Docs.OrderByDescending(key)).ToList();
+		List<EngineDoc> sorted = ((flags & SortFlags.dtsSortAscending) != 0 ? results.Docs.OrderBy(key, Order) : results.Docs.OrderByDescending(key, Order)).ToList();
 		results.Docs.Clear();
 		results.Docs.AddRange(sorted);
 	}

@@ -6,7 +6,6 @@ namespace Sitecore.Modules.evveVan.Core
   using Sitecore.Data.Items;
   using Sitecore.Diagnostics;
   using Sitecore.Globalization;
-  using Sitecore.IO;
   using Sitecore.Sites;
   using Sitecore.Text;
   using Sitecore.Web;

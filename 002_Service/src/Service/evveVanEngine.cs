@@ -7,7 +7,6 @@ namespace Sitecore.Modules.evveVan.Core
   using Sitecore.Data.Items;
   using Sitecore.Diagnostics;
   using Sitecore.Globalization;
-  using Sitecore.IO;
   using Sitecore.Sites;
   using Sitecore.Text;
   using Sitecore.Web;
@@ -52,6 +51,7 @@ namespace Sitecore.Modules.evveVan.Core
         Sitecore.SecurityModel.License.License.DemandModule(moduleName);
 
         m_job = new SearchJob();
+        m_server = new global::evveVan.Engine.Server();
         m_job.SearchFlags = SearchFlags.dtsSearchReturnScores;
         this.Index = MainUtil.MapPath(evveVanSettings.evveVanIndexFolder);
         this.MaxHits = 1000;

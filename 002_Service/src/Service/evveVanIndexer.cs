@@ -2,7 +2,6 @@ namespace Sitecore.Modules.evveVan.Core
 {
   using global::evveVan.Engine;
 
-  using Sitecore.IO;
   using Sitecore.SecurityModel.License;
 
   /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using Sitecore.Diagnostics;
 using Sitecore.Globalization;
-using Sitecore.IO;
 using Sitecore.Modules.evveVan.Core;
 using Sitecore.Web;
 using Sitecore.Web.UI.Sheer;

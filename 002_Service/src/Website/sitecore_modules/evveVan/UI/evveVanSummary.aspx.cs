@@ -8,10 +8,7 @@ using System.Web.UI.HtmlControls;
 
 namespace Sitecore.Modules.evveVan.UI
 {
-    using Sitecore.Exceptions;
-    using Sitecore.Extensions.NameValueCollectionExtensions;
     using Sitecore.Modules.evveVan.Core;
-    using Sitecore.StringExtensions;
     using Sitecore.Text;
     using Sitecore.Web.UI.HtmlControls;
     using Sitecore.Web.UI.Sheer;
@@ -34,7 +31,7 @@ namespace Sitecore.Modules.evveVan.UI
         return;
       }
 
-			string file = MainUtil.MapPath(evveVanSettings.evveVanIndexFolder) + "\\Index_LastUpdateSummary.htm";
+			string file = MainUtil.MapPath(evveVanSettings.evveVanIndexFolder) + "/Index_LastUpdateSummary.htm";
 
 			string html = string.Empty;
 			StreamReader sr = null;
@@ -89,10 +86,10 @@ namespace Sitecore.Modules.evveVan.UI
 
 		private void CopyErrorFile()
 		{
-			string errorFile = MainUtil.MapPath(evveVanSettings.evveVanIndexFolder) + "\\Index_LastUpdateErrors.htm";
-			string newErrorFile = MainUtil.MapPath("temp") + "\\Index_LastUpdateErrors.htm";
+			string errorFile = MainUtil.MapPath(evveVanSettings.evveVanIndexFolder) + "/Index_LastUpdateErrors.htm";
+			string newErrorFile = MainUtil.MapPath("temp") + "/Index_LastUpdateErrors.htm";
 
-      var siteUrl = Context.Site.VirtualFolder.Replace("/", "\\");  //Need this for web sites without a root
+      var siteUrl = Context.Site.VirtualFolder;  //Need this for web sites without a root
       newErrorFile = newErrorFile.Replace(siteUrl, "");
 
 			if(!File.Exists(newErrorFile)){
