@@ -138,6 +138,14 @@ namespace Tests
     }
 
     [Test]
+    public void PageProxyServiceRefusesAUserWhoIsNotSignedIn()
+    {
+      Request("/SeoToolkit/Service/proxy.aspx", loggedIn: false);
+      var error = Assert.Throws<InvalidOperationException>(() => new PageProxyService(new System.Web.UI.Page(), "http://127.0.0.1:1/"));
+      Assert.AreEqual("Must be logged in to use this feature", error.Message);
+    }
+
+    [Test]
     public void LinkInfoEscapesQuotesInTheReason()
     {
       Assert.AreEqual("{controlID: 'c1', broken:true, reason:'can-quot-t connect'}", new LinkInfo("c1", true, "can't connect").ToJson());

@@ -216,3 +216,29 @@ namespace Sitecore.Xml
     }
   }
 }
+
+namespace Sitecore.Security
+{
+  using System.Security.Principal;
+  using System.Web;
+
+  /// <summary>Signs in the user named by the SignInUser setting for each request (no setting: nobody).</summary>
+  public class SignInModule : IHttpModule
+  {
+    public void Init(HttpApplication application)
+    {
+      application.AuthenticateRequest += (sender, e) =>
+      {
+        string user = Configuration.Settings.GetSetting("SignInUser");
+        if (user.Length > 0)
+        {
+          application.Context.User = new GenericPrincipal(new GenericIdentity(user), new string[0]);
+        }
+      };
+    }
+
+    public void Dispose()
+    {
+    }
+  }
+}

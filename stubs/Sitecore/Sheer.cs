@@ -1,13 +1,110 @@
 // Stand-in for the Sitecore host's API (Sitecore.Kernel): Sheer UI client page, responses and pipelines.
 namespace Sitecore.Web.UI.Sheer
 {
+  using System;
   using System.Collections.Generic;
+  using System.IO;
+  using System.Linq;
   using System.Reflection;
   using System.Web;
+  using System.Web.UI;
+  using System.Web.UI.HtmlControls;
+  using System.Xml.Linq;
+  using Sitecore.Web;
 
+  /// <summary>
+  /// The Sheer page: it loads the XML control named by the xmlcontrol query value (Name.xml under the site, Sitecore's
+  /// format), binds its controls to the code beside, runs it, and runs the method or message named by the event query value.
+  /// </summary>
   public class ClientPage : System.Web.UI.Page
   {
     private readonly Dictionary<string, string> startupScripts = new Dictionary<string, string>();
+
+    public BaseForm Form { get; private set; }
+
+    public BaseForm LoadXmlControl(string name)
+    {
+      string file = Directory.GetFiles(HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory, name + ".xml", SearchOption.AllDirectories).FirstOrDefault();
+      if (file == null)
+      {
+        throw new HttpException(404, "The XML control " + name + " was not found.");
+      }
+
+      XElement formPage = XDocument.Load(file).Root.Element(name).Element("FormPage");
+      this.Form = (BaseForm)Activator.CreateInstance(Type.GetType(formPage.Element("CodeBeside").Attribute("Type").Value, true));
+      foreach (XElement element in formPage.Elements().Where(e => e.Name != "CodeBeside"))
+      {
+        this.Controls.Add(this.Build(element));
+      }
+
+      return this.Form;
+    }
+
+    private Control Build(XElement element)
+    {
+      Type type = typeof(ClientPage).Assembly.GetType("Sitecore.Web.UI.HtmlControls." + element.Name.LocalName);
+      Control control = type != null ? (Control)Activator.CreateInstance(type) : new HtmlGenericControl(element.Name.LocalName);
+      foreach (XAttribute attribute in element.Attributes())
+      {
+        PropertyInfo property = type != null ? type.GetProperty(attribute.Name.LocalName) : null;
+        if (property != null && property.CanWrite)
+        {
+          property.SetValue(control, Convert.ChangeType(attribute.Value, property.PropertyType), null);
+        }
+        else
+        {
+          ((IAttributeAccessor)control).SetAttribute(attribute.Name.LocalName, attribute.Value);
+        }
+      }
+
+      FieldInfo field = control.ID == null ? null : this.Form.GetType().GetField(control.ID, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+      if (field != null && field.FieldType.IsInstanceOfType(control))
+      {
+        field.SetValue(this.Form, control);
+      }
+
+      foreach (XNode node in element.Nodes())
+      {
+        control.Controls.Add(node is XElement ? this.Build((XElement)node) : new LiteralControl(node.ToString()));
+      }
+
+      return control;
+    }
+
+    protected override void OnInit(EventArgs e)
+    {
+      base.OnInit(e);
+      this.IsEvent = WebUtil.GetQueryString("event").Length > 0;
+      this.LoadXmlControl(WebUtil.GetQueryString("xmlcontrol"));
+    }
+
+    protected override void OnLoad(EventArgs e)
+    {
+      base.OnLoad(e);
+      this.Form.Load();
+      string name = WebUtil.GetQueryString("event");
+      if (name.IndexOfAny(new[] { ':', '(' }) >= 0)
+      {
+        this.Form.HandleMessage(new Message(name));
+      }
+      else if (name.Length > 0)
+      {
+        this.Form.GetType().GetMethod(name, Type.EmptyTypes).Invoke(this.Form, null);
+      }
+    }
+
+    protected override void Render(HtmlTextWriter writer)
+    {
+      if (!this.IsEvent)
+      {
+        writer.Write("<html><head><title>{0}</title></head><body>\n", HttpUtility.HtmlEncode(WebUtil.GetQueryString("xmlcontrol")));
+        base.Render(writer);
+        writer.Write(string.Concat(this.startupScripts.Values));
+      }
+
+      writer.Write("\n<script type=\"text/javascript\">\n{0}\n</script>\n", this.ClientResponse);
+      writer.Write(this.IsEvent ? string.Empty : "</body></html>\n");
+    }
 
     public ClientPage()
     {

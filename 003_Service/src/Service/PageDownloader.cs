@@ -28,12 +28,12 @@ namespace Sitecore.SeoToolkit.Service
     {
       get
       {
-        if (string.IsNullOrEmpty(this.request.ContentType))
+        if (string.IsNullOrEmpty(this.ResponseHeaders[HttpResponseHeader.ContentType]))
         {
           return string.Empty;
         }
 
-        return this.request.ContentType;
+        return this.ResponseHeaders[HttpResponseHeader.ContentType];
       }
     }
   }

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" %><script type="text/javascript"><%= new Sitecore.SeoToolkit.Localization.LocalizationClientHelper().TranslationDictionary %></script>
