@@ -138,6 +138,15 @@ namespace Tests
     }
 
     [Test]
+    public void LinksServiceStartsANewJobForAnUnknownJobId()
+    {
+      string answer = new LinksService("<request><jobID>-5</jobID><links /></request>").Respond();
+      StringAssert.StartsWith("{\"links\": [], \"jobID\": \"", answer);
+      StringAssert.DoesNotContain("\"jobID\": \"-5\"", answer);
+      StringAssert.EndsWith("\"isFinishedCurrentJob\": \"true\"}", answer);
+    }
+
+    [Test]
     public void PageProxyServiceRefusesAUserWhoIsNotSignedIn()
     {
       Request("/SeoToolkit/Service/proxy.aspx", loggedIn: false);

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
-using evveVan.Engine;
 
 internal unsafe partial class Module1
 {

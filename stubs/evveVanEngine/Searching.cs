@@ -9,7 +9,6 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using evveVan.Engine;
-using Lucene.Net.Documents;
 using Lucene.Net.Index;
 using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Search;
