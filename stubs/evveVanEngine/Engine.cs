@@ -35,6 +35,12 @@ internal class EngineFilter
 {
 	internal readonly List<string> Indexes = new List<string>();
 	internal readonly List<HashSet<int>> Selections = new List<HashSet<int>>();
+	internal HashSet<int> Add(string indexPath)
+	{
+		Indexes.Add(indexPath);
+		Selections.Add(new HashSet<int>());
+		return Selections[Selections.Count - 1];
+	}
 	internal HashSet<int> For(string indexPath)
 	{
 		int i = Indexes.IndexOf(indexPath);

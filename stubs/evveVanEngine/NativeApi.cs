@@ -44,8 +44,7 @@ internal unsafe partial class Module1
 	internal static void dtsSF_Free(void* h) { Release(h); }
 	internal static int dtsSF_AddIndex(void* h, sbyte* indexPath)
 	{
-		Filter(h).Indexes.Add(ToManagedString(indexPath));
-		Filter(h).Selections.Add(new HashSet<int>());
+		Filter(h).Add(ToManagedString(indexPath));
 		return Filter(h).Indexes.Count - 1;
 	}
 	internal static int dtsSF_GetIndexCount(void* h) { return h == null ? 0 : Filter(h).Indexes.Count; }

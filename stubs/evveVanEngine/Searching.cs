@@ -75,12 +75,7 @@ internal static unsafe partial class Engine
 				searcher.Rewrite(query).ExtractTerms(terms);
 				var words = new HashSet<string>(terms.Select(t => t.Text()));
 				results.Terms.UnionWith(words);
-				HashSet<int> selection = null;
-				if (asFilter != null)
-				{
-					asFilter.Indexes.Add(indexPath);
-					asFilter.Selections.Add(selection = new HashSet<int>());
-				}
+				HashSet<int> selection = asFilter == null ? null : asFilter.Add(indexPath);
 				foreach (ScoreDoc hit in searcher.Search(query, Math.Max(1, reader.MaxDoc)).ScoreDocs)
 				{
 					var doc = new EngineDoc { WhichIndex = which, IndexPath = indexPath, DocId = hit.Doc, Score = (int)Math.Round(hit.Score * 100), Fields = searcher.Doc(hit.Doc) };
