@@ -23,7 +23,7 @@ namespace Tests
     public static void WriteSite(string folder)
     {
       File.WriteAllText(Path.Combine(folder, "tea.html"), "<html><head><title>Green Tea</title><meta name=\"scID\" content=\"{11111111-2222-3333-4444-555555555555}x\">"
-        + "<meta name=\"scPath\" content=\"/sitecore/content/Home/Tea /en\"></head><body><p>Green tea is a tea made from leaves of the tea plant.</p>"
+        + "<meta name=\"scPath\" content=\"/sitecore/content/Home/Tea /en\" data-name=\"path\"></head><body><p>Green tea is a tea made from leaves of the tea plant.</p>"
         + "<script>var hidden = 'banana';</script></body></html>");
       File.WriteAllText(Path.Combine(folder, "coffee.htm"), "<html><head><title>Black Coffee</title></head><body>Coffee beans are roasted. Coffee is not tea.</body></html>");
       File.WriteAllText(Path.Combine(folder, "notes.txt"), "Notes about teapots and kettles.");
@@ -108,15 +108,22 @@ namespace Tests
       string indexPath = Path.Combine(TempFolder(), "index");
       using (var job = new IndexJob { IndexPath = indexPath, ActionCreate = true, ActionAdd = true })
       {
+        string folder = TempFolder();
+        File.WriteAllText(Path.Combine(folder, "a.txt"), "oolong");
+        System.Diagnostics.Process.Start("ln", "-s missing.txt " + Path.Combine(folder, "broken.txt")).WaitForExit();
         job.FoldersToIndex.Add(Path.Combine(indexPath, "missing"));
+        job.FoldersToIndex.Add(folder);
         Assert.IsFalse(job.Execute());
-        Assert.AreEqual(1, job.Errors.Count);
+        Assert.AreEqual(2, job.Errors.Count);
         StringAssert.StartsWith("Folder not found: ", job.Errors.Message(0));
-        StringAssert.Contains("Folder not found: ", File.ReadAllText(Path.Combine(indexPath, "Index_LastUpdateErrors.htm")));
+        StringAssert.StartsWith("Unable to read " + Path.Combine(folder, "broken.txt"), job.Errors.Message(1));
+        StringAssert.Contains("Unable to read ", File.ReadAllText(Path.Combine(indexPath, "Index_LastUpdateErrors.htm")));
+        Assert.AreEqual(Path.Combine(folder, "a.txt") + "\n", this.List(ListIndexFlags.dtsListIndexFiles, indexPath: indexPath));
       }
 
-      Assert.IsTrue(Index(indexPath, this.site, job => { job.IncludeFilters.Add("*.htm*"); job.ExcludeFilters.Add("coffee*"); }));
-      Assert.AreEqual(Path.Combine(this.site, "tea.html") + "\n", this.List(ListIndexFlags.dtsListIndexFiles, indexPath: indexPath));
+      string filtered = Path.Combine(TempFolder(), "index");
+      Assert.IsTrue(Index(filtered, this.site, job => { job.IncludeFilters.Add("*.htm*"); job.ExcludeFilters.Add("coffee*"); }));
+      Assert.AreEqual(Path.Combine(this.site, "tea.html") + "\n", this.List(ListIndexFlags.dtsListIndexFiles, indexPath: filtered));
     }
 
     private class Pages : DataSource
@@ -156,6 +163,12 @@ namespace Tests
       Assert.AreEqual("Page 0", search.Results.CurrentItem.DisplayName);
       Assert.AreEqual("{0}", search.Results.get_DocDetailItem("scID"));
       Assert.AreEqual(new DateTime(2020, 1, 1), search.Results.CurrentItem.ModifiedDate);
+
+      SearchJob pages = this.Search("page", indexPath: indexPath);
+      pages.Results.Sort(SortFlags.dtsSortByField | SortFlags.dtsSortAscending, "scID");
+      CollectionAssert.AreEqual(new[] { "page0", "page1" }, this.Found(pages));
+      pages.Results.Sort(SortFlags.dtsSortByField, "scID");
+      CollectionAssert.AreEqual(new[] { "page1", "page0" }, this.Found(pages));
     }
 
     [Test]
@@ -178,6 +191,8 @@ namespace Tests
       StringAssert.EndsWith("\nscID = {11111111-2222-3333-4444-555555555555}x\nscPath = /sitecore/content/Home/Tea /en\n", job.Results.DocDetails);
       Assert.AreEqual("Green Tea", job.Results.get_DocDetailItem("_shortName"));
       Assert.AreEqual(string.Empty, job.Results.get_DocDetailItem("missing"));
+      job.Results.Dispose();
+      Assert.AreEqual(0, job.Results.Count, "the disposed results let their documents go");
     }
 
     [TestCase("tea coffee", 0, new[] { "coffee.htm" })]
@@ -247,10 +262,12 @@ namespace Tests
     {
       public readonly List<string> Updates = new List<string>();
       public AbortValue Answer = AbortValue.Continue;
+      public Action OnUpdate = () => { };
 
       public void OnProgressUpdate(IndexProgressInfo info)
       {
         this.Updates.Add(info.UpdateType + " " + info.File.Name);
+        this.OnUpdate();
       }
 
       public void OnProgressUpdate(SearchProgressInfo info)
@@ -294,11 +311,13 @@ namespace Tests
     [Test]
     public void AbortThreadStopsTheNextFiles()
     {
-      var job = new IndexJob { IndexPath = Path.Combine(TempFolder(), "index"), ActionCreate = true, ActionAdd = true };
+      var handler = new Handler();
+      var job = new IndexJob { IndexPath = Path.Combine(TempFolder(), "index"), ActionCreate = true, ActionAdd = true, StatusHandler = handler };
       job.FoldersToIndex.Add(this.site);
       job.AbortThread();
-      Assert.IsTrue(job.Execute());
-      Assert.AreEqual(string.Empty, this.List(ListIndexFlags.dtsListIndexFiles, indexPath: job.IndexPath));
+      handler.OnUpdate = job.AbortThread;
+      Assert.IsTrue(job.Execute(), "an abort while no job runs is ignored");
+      Assert.AreEqual(1, this.List(ListIndexFlags.dtsListIndexFiles, indexPath: job.IndexPath).Split('\n').Length - 1, "the running job stopped after its first file");
       Assert.IsTrue(Index(job.IndexPath, this.site), "the next run is not stopped");
       Assert.AreEqual(3, this.List(ListIndexFlags.dtsListIndexFiles, indexPath: job.IndexPath).Split('\n').Length - 1);
     }
@@ -398,16 +417,41 @@ namespace Tests
       {
         foreach (string indexPath in new[] { this.index, other, other })
         {
-          var job = new SearchJob { Request = "tea" };
-          job.IndexesToSearch.Add(indexPath);
-          job.SetIndexCache(cache);
-          Assert.IsTrue(job.Execute());
-          Assert.AreEqual(2, job.Results.Count);
+          Assert.AreEqual(2, SearchCached(cache, indexPath, "tea"));
         }
 
         Assert.AreEqual(1, cache.OpenIndexCount);
         Assert.AreEqual(0, cache.InUseCount);
         Assert.AreEqual(1, cache.MaxCount);
+        System.Threading.Tasks.Parallel.For(0, 400, i => Assert.AreEqual(2, SearchCached(cache, i % 2 == 0 ? this.index : other, "tea"), "an evicted index stays open for its searches"));
+      }
+    }
+
+    private static int SearchCached(IndexCache cache, string indexPath, string request)
+    {
+      var job = new SearchJob { Request = request };
+      job.IndexesToSearch.Add(indexPath);
+      job.SetIndexCache(cache);
+      Assert.IsTrue(job.Execute());
+      return job.Results.Count;
+    }
+
+    [Test]
+    public void IndexCacheReopensChangedIndexesAndClosesUnusedOnes()
+    {
+      string folder = TempFolder(), indexPath = Path.Combine(TempFolder(), "index");
+      File.WriteAllText(Path.Combine(folder, "a.txt"), "oolong");
+      Index(indexPath, folder);
+      using (var cache = new IndexCache(2) { AutoReopenTime = 1 })
+      {
+        Assert.AreEqual(1, SearchCached(cache, indexPath, "oolong"));
+        File.WriteAllText(Path.Combine(folder, "b.txt"), "sencha");
+        Index(indexPath, folder);
+        System.Threading.Thread.Sleep(1100);
+        Assert.AreEqual(1, SearchCached(cache, indexPath, "sencha"));
+        cache.AutoCloseTime = 1;
+        System.Threading.Thread.Sleep(1100);
+        Assert.AreEqual(0, cache.OpenIndexCount);
       }
     }
 

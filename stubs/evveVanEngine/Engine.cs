@@ -62,10 +62,19 @@ internal class EngineWordList
 	internal List<string[]> Words = new List<string[]>(); // word, count, doc count, field
 }
 
+/// <summary>The open indexes, each with when it was last checked for changes and last used.</summary>
 internal class EngineCache
 {
 	internal int MaxCount, InUse;
-	internal readonly List<KeyValuePair<string, DirectoryReader>> Open = new List<KeyValuePair<string, DirectoryReader>>();
+	internal TimeSpan ReopenTime, CloseTime;
+	internal readonly List<CachedIndex> Open = new List<CachedIndex>();
+}
+
+internal class CachedIndex
+{
+	internal string IndexPath;
+	internal DirectoryReader Reader;
+	internal DateTime Checked, Used;
 }
 
 /// <summary>A running job: what its caller asked of it while it runs.</summary>

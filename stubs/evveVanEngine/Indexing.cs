@@ -52,17 +52,24 @@ internal static unsafe partial class Engine
 						if (Aborted(control, check) || IsEngineFile(indexPath, fi.FullName) || !Included(job, fi.Name))
 							continue;
 						string name = job.CreateRelativePaths ? Uri.UnescapeDataString(new Uri(indexPath + Path.DirectorySeparatorChar).MakeRelativeUri(new Uri(fi.FullName)).ToString()) : fi.FullName;
-						Document old;
-						if (known.TryGetValue(name, out old) && old.Get("_size") == fi.Length.ToString(CultureInfo.InvariantCulture) && old.Get("_modified") == Ticks(fi.LastWriteTimeUtc))
-							continue;
-						string text = File.ReadAllText(fi.FullName);
-						if (text.IndexOf('\0') >= 0)
+						try
 						{
-							info.BinaryCount++;
-							continue;
+							Document old;
+							if (known.TryGetValue(name, out old) && old.Get("_size") == fi.Length.ToString(CultureInfo.InvariantCulture) && old.Get("_modified") == Ticks(fi.LastWriteTimeUtc))
+								continue;
+							string text = File.ReadAllText(fi.FullName);
+							if (text.IndexOf('\0') >= 0)
+							{
+								info.BinaryCount++;
+								continue;
+							}
+							AddDoc(writer, name, fi.FullName, null, text, null, fi.Length, fi.LastWriteTimeUtc, fi.CreationTimeUtc);
+							Progress(job, info, name, fi.FullName, fi.Length);
 						}
-						AddDoc(writer, name, fi.FullName, null, text, null, fi.Length, fi.LastWriteTimeUtc, fi.CreationTimeUtc);
-						Progress(job, info, name, fi.FullName, fi.Length);
+						catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+						{
+							errors.Add("Unable to read " + fi.FullName + ": " + e.Message);
+						}
 					}
 				}
 				DataSource source = job.DataSourceToIndex;
@@ -136,7 +143,7 @@ internal static unsafe partial class Engine
 			title = WebUtility.HtmlDecode(Regex.Match(text, @"<title[^>]*>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Groups[1].Value).Trim();
 			foreach (Match meta in Regex.Matches(text, @"<meta\s[^>]*>", RegexOptions.IgnoreCase))
 			{
-				var attributes = Regex.Matches(meta.Value, @"\b(name|content)\s*=\s*(?:""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase).Cast<Match>()
+				var attributes = Regex.Matches(meta.Value, @"\s(name|content)\s*=\s*(?:""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase).Cast<Match>()
 					.ToDictionary(a => a.Groups[1].Value.ToLowerInvariant(), a => WebUtility.HtmlDecode(a.Groups[2].Value + a.Groups[3].Value));
 				if (attributes.ContainsKey("name") && attributes.ContainsKey("content") && !attributes["name"].StartsWith("_"))
 					doc.Add(new StoredField(attributes["name"], attributes["content"]));

@@ -22,7 +22,7 @@ internal unsafe partial class Module1
 	{
 		return Engine.Search(job, Control(control), errors, Results(results), asFilter == null ? null : Target<EngineFilter>(asFilter->apih), cache == null ? null : Target<EngineCache>(cache->apih));
 	}
-	internal static void dtssDoListIndexJob(ListIndexJob job, dtsErrorInfo* errors) { Engine.ListIndex(job, errors); }
+	internal static void dtssDoListIndexJob(ListIndexJob job, DJobBase* control, dtsErrorInfo* errors) { Engine.ListIndex(job, Control(control), errors); }
 
 	// search results
 	internal static void dtsSR_Sort(DSearchResults* a, int flags, string fieldName) { Engine.Sort(Results(a), (SortFlags)flags, fieldName); }
@@ -169,19 +169,28 @@ internal unsafe partial class Module1
 
 	// the index cache: the indexes kept open
 	internal static void* dtsIC_Alloc(int maxCount) { return Handle(new EngineCache { MaxCount = maxCount }); }
-	internal static void dtsIC_SetOptions(void* h, int autoReopenTime, int autoCloseTime) { }
+	internal static void dtsIC_SetOptions(void* h, int autoReopenTime, int autoCloseTime)
+	{
+		var cache = Target<EngineCache>(h);
+		lock (cache)
+		{
+			cache.ReopenTime = TimeSpan.FromSeconds(autoReopenTime);
+			cache.CloseTime = TimeSpan.FromSeconds(autoCloseTime);
+		}
+	}
 	internal static void dtsIC_GetStatus(void* h, int* openIndexCount, int* inUseCount)
 	{
 		var cache = Target<EngineCache>(h);
 		lock (cache)
 		{
+			Engine.CloseUnused(cache);
 			*openIndexCount = cache.Open.Count;
 			*inUseCount = cache.InUse;
 		}
 	}
 	internal static void dtsIC_Free(void* h)
 	{
-		Target<EngineCache>(h).Open.ForEach(entry => entry.Value.Dispose());
+		Target<EngineCache>(h).Open.ForEach(entry => entry.Reader.DecRef());
 		Release(h);
 	}
 }

@@ -95,7 +95,11 @@ internal static unsafe partial class Engine
 				if (cache == null)
 					reader.Dispose();
 				else
-					lock (cache) cache.InUse--;
+					lock (cache)
+					{
+						reader.DecRef();
+						cache.InUse--;
+					}
 			}
 			info.UpdateType = MessageCode.dtsnSearchFileDone;
 			info.IndexPath = indexPath;
@@ -113,29 +117,56 @@ internal static unsafe partial class Engine
 		return found.Count;
 	}
 
+	/// <summary>An index of the cache, reopened where it changed since it was checked longer ago than the reopen time; the caller's
+	/// reference to it is released after the search, and an index that the full cache evicts closes when its last search ends.</summary>
 	private static DirectoryReader Cached(EngineCache cache, string indexPath)
 	{
 		lock (cache)
 		{
-			int i = cache.Open.FindIndex(entry => entry.Key == indexPath);
-			DirectoryReader reader = i < 0 ? OpenReader(indexPath) : cache.Open[i].Value;
-			if (reader == null)
-				return null;
-			if (i < 0)
+			CloseUnused(cache);
+			DateTime now = DateTime.UtcNow;
+			CachedIndex entry = cache.Open.Find(e => e.IndexPath == indexPath);
+			if (entry == null)
 			{
+				DirectoryReader reader = OpenReader(indexPath);
+				if (reader == null)
+					return null;
 				if (cache.MaxCount > 0 && cache.Open.Count >= cache.MaxCount)
 				{
-					cache.Open[0].Value.Dispose();
+					cache.Open[0].Reader.DecRef();
 					cache.Open.RemoveAt(0);
 				}
-				cache.Open.Add(new KeyValuePair<string, DirectoryReader>(indexPath, reader));
+				cache.Open.Add(entry = new CachedIndex { IndexPath = indexPath, Reader = reader, Checked = now });
 			}
+			else if (cache.ReopenTime > TimeSpan.Zero && now - entry.Checked >= cache.ReopenTime)
+			{
+				DirectoryReader changed = DirectoryReader.OpenIfChanged(entry.Reader);
+				if (changed != null)
+				{
+					entry.Reader.DecRef();
+					entry.Reader = changed;
+				}
+				entry.Checked = now;
+			}
+			entry.Used = now;
+			entry.Reader.IncRef();
 			cache.InUse++;
-			return reader;
+			return entry.Reader;
 		}
 	}
 
-	/// <summary>Orders the documents by name, date, hits, size or title (hits where no key is given), descending unless ascending is asked.</summary>
+	/// <summary>Closes the indexes that no search has used for longer than the close time.</summary>
+	internal static void CloseUnused(EngineCache cache)
+	{
+		DateTime now = DateTime.UtcNow;
+		foreach (CachedIndex entry in cache.Open.Where(e => cache.CloseTime > TimeSpan.Zero && e.Reader.RefCount == 1 && now - e.Used >= cache.CloseTime).ToList())
+		{
+			entry.Reader.DecRef();
+			cache.Open.Remove(entry);
+		}
+	}
+
+	/// <summary>Orders the documents by name, date, hits, size, title or a field's value (hits where no key is given), descending unless ascending is asked.</summary>
 	internal static void Sort(EngineResults results, SortFlags flags, string fieldName)
 	{
 		Func<EngineDoc, IComparable> key;
@@ -143,6 +174,7 @@ internal static unsafe partial class Engine
 		else if ((flags & SortFlags.dtsSortByDate) != 0) key = d => long.Parse(d["_modified"], CultureInfo.InvariantCulture);
 		else if ((flags & SortFlags.dtsSortBySize) != 0) key = d => long.Parse(d["_size"], CultureInfo.InvariantCulture);
 		else if ((flags & SortFlags.dtsSortByTitle) != 0) key = d => d["_title"];
+		else if ((flags & SortFlags.dtsSortByField) != 0) key = d => d[fieldName];
 		else key = d => d.HitCount;
 		List<EngineDoc> sorted = ((flags & SortFlags.dtsSortAscending) != 0 ? results.Docs.OrderBy(key, Order) : results.Docs.OrderByDescending(key, Order)).ToList();
 		results.Docs.Clear();
@@ -243,7 +275,7 @@ internal static unsafe partial class Engine
 			.GroupBy(f => f.Item2).Select(g => new[] { g.Key, g.Count().ToString(CultureInfo.InvariantCulture), g.Select(f => f.Item1).Distinct().Count().ToString(CultureInfo.InvariantCulture), g.Key }).ToList();
 	}
 
-	internal static void ListIndex(ListIndexJob job, dtsErrorInfo* errorInfo)
+	internal static void ListIndex(ListIndexJob job, EngineControl control, dtsErrorInfo* errorInfo)
 	{
 		using (DirectoryReader reader = string.IsNullOrEmpty(job.IndexPath) ? null : OpenReader(job.IndexPath))
 		{
@@ -257,7 +289,7 @@ internal static unsafe partial class Engine
 			IEnumerable<string> lines = (job.ListIndexFlags & ListIndexFlags.dtsListIndexFiles) != 0
 				? LiveDocs(reader, null).Select(doc => doc.Value.Get("_filename")).Where(name => match.IsMatch(name))
 				: Words(reader, null).Where(w => match.IsMatch(w[0])).Select(w => counts ? w[0] + " " + w[1] : w[0]);
-			string output = string.Concat(lines.Select(line => line + "\n"));
+			string output = string.Concat(lines.TakeWhile(line => !Aborted(control, null)).Select(line => line + "\n"));
 			if (job.OutputToString)
 				job.OutputString = job.OutputStringMaxSize > 0 && output.Length > job.OutputStringMaxSize ? output.Substring(0, job.OutputStringMaxSize) : output;
 			if (!string.IsNullOrEmpty(job.OutputFile))

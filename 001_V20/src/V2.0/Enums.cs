@@ -23,6 +23,7 @@ namespace evveVan.Engine
 		dtsSortByDate = 8,
 		dtsSortByHits = 16,
 		dtsSortBySize = 32,
+		dtsSortByField = 64,
 		dtsSortByTitle = 512
 	}
 	[Flags]

@@ -47,7 +47,12 @@ namespace evveVan.Engine
 		}
 		protected unsafe void AbortThread(AbortValue value)
 		{
-			Module1.dtssAbortJob(this.GetJob(), (int)value);
+			Monitor.Enter(this);
+			if (this.bExecuting)
+			{
+				Module1.dtssAbortJob(this.GetJob(), (int)value);
+			}
+			Monitor.Exit(this);
 		}
 		private unsafe DJobBase* GetJob()
 		{
@@ -62,10 +67,14 @@ namespace evveVan.Engine
 		/// <summary>Runs the engine's part of the job, leaving the engine's errors in Errors.</summary>
 		protected unsafe bool Run(EngineCall call)
 		{
+			this.SetExecuting(true);
 			Module1.ClearErrors(this.pErrorInfo);
 			bool result = call(this.GetJob(), this.pErrorInfo);
 			this.Errors.Copy(this.pErrorInfo);
+			Monitor.Enter(this);
 			Module1.dtssAbortJob(this.GetJob(), (int)AbortValue.Continue);
+			this.bExecuting = false;
+			Monitor.Exit(this);
 			return result && this.Errors.Count == 0;
 		}
 	}
@@ -141,7 +150,7 @@ namespace evveVan.Engine
 		{
 			return this.Run((job, errors) =>
 			{
-				Module1.dtssDoListIndexJob(this, errors);
+				Module1.dtssDoListIndexJob(this, job, errors);
 				return true;
 			});
 		}

@@ -68,6 +68,10 @@ namespace evveVan.Engine
 		{
 			Module1.dtsSR_Sort(this.m_results, (int)flags, fieldName);
 		}
+		protected override void DisposeUnmanagedItems()
+		{
+			this.deleteResults();
+		}
 	}
 	public partial class SearchReportJob
 	{
