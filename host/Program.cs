@@ -1,6 +1,8 @@
 // The example that does the Sitecore host's part: it hosts ASP.NET over the site (Website/) in-process,
-// processes one request and prints the response.
-// Usage: mono Website/bin/Host.exe PATH [QUERY] [BODY-FILE]   (with a body file the request is a POST)
+// processes requests and prints the responses, or runs the search module's indexer as Sitecore's scheduled task would.
+// Usage: mono Website/bin/Host.exe PATH [QUERY] [BODY-FILE]   (with a body file the request is a POST; where standard
+//        input is redirected, further requests follow from it, one a line: PATH, QUERY and BODY-FILE separated by tabs)
+//        mono Website/bin/Host.exe --index
 namespace Host
 {
   using System;
@@ -9,6 +11,8 @@ namespace Host
   using System.Text.RegularExpressions;
   using System.Web;
   using System.Web.Hosting;
+  using evveVan.Engine;
+  using Sitecore.Modules.evveVan.Core;
 
   public static class Program
   {
@@ -16,14 +20,31 @@ namespace Host
     {
       if (args.Length == 0)
       {
-        Console.Error.WriteLine("usage: mono Website/bin/Host.exe PATH [QUERY] [BODY-FILE]");
+        Console.Error.WriteLine("usage: mono Website/bin/Host.exe PATH [QUERY] [BODY-FILE] | --index");
         return 2;
       }
 
       string site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
       var runner = (RequestRunner)ApplicationHost.CreateApplicationHost(typeof(RequestRunner), "/", site);
-      Console.Write(runner.Process(args[0], args.Length > 1 ? args[1] : string.Empty, args.Length > 2 ? File.ReadAllBytes(args[2]) : null));
+      if (args[0] == "--index")
+      {
+        Console.Write(runner.Index());
+        return 0;
+      }
+
+      Console.Write(Process(runner, args));
+      string line;
+      while (Console.IsInputRedirected && (line = Console.ReadLine()) != null)
+      {
+        Console.Write(Process(runner, line.Split('\t')));
+      }
+
       return 0;
+    }
+
+    private static string Process(RequestRunner runner, string[] request)
+    {
+      return runner.Process(request[0], request.Length > 1 ? request[1] : string.Empty, request.Length > 2 && request[2].Length > 0 ? File.ReadAllBytes(request[2]) : null);
     }
   }
 
@@ -37,6 +58,28 @@ namespace Host
       HttpRuntime.ProcessRequest(request);
       request.Done.WaitOne();
       return output.ToString();
+    }
+
+    /// <summary>Creates the module's indexer and runs it, as a scheduled task does in Sitecore.</summary>
+    public string Index()
+    {
+      try
+      {
+        IIndexer indexer = evveVanFactory.CreateIndexer();
+        indexer.Execute();
+        var job = (IndexJob)indexer.Implementation();
+        var done = new StringBuilder(string.Format("Indexed {0}: {1} error(s)\n", job.IndexPath, job.Errors.Count));
+        for (int i = 0; i < job.Errors.Count; i++)
+        {
+          done.AppendLine(job.Errors.Message(i));
+        }
+
+        return done.ToString();
+      }
+      catch (Exception e)
+      {
+        return e.GetBaseException().GetType() + ": " + e.GetBaseException().Message + "\n";
+      }
     }
   }
 

@@ -29,9 +29,10 @@ namespace Tests
         File.WriteAllText(bodyFile, body);
       }
 
-      var start = new ProcessStartInfo("mono", string.Format("bin/Host.exe \"{0}\" \"{1}\" {2}", path, query, bodyFile)) { WorkingDirectory = Site, UseShellExecute = false, RedirectStandardOutput = true };
+      var start = new ProcessStartInfo("mono", string.Format("bin/Host.exe \"{0}\" \"{1}\" {2}", path, query, bodyFile)) { WorkingDirectory = Site, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true };
       using (Process host = Process.Start(start))
       {
+        host.StandardInput.Close();
         string output = host.StandardOutput.ReadToEnd();
         host.WaitForExit();
         return output;
@@ -67,7 +68,13 @@ namespace Tests
       StringAssert.Contains("<table id=\"ResultsBox\">", page);
       StringAssert.DoesNotContain("TextPanel", page);
       StringAssert.Contains("No licence for the module SiteCore.evveVan", Host("sitecore/shell/default.aspx", "xmlcontrol=evveVanResults&state=active&searchText=tea"));
-      StringAssert.Contains("alert(\"The search string is empty.\")", Host("sitecore/shell/default.aspx", "xmlcontrol=evveVanResults&state=active&event=DoSearch&SearchBox="));
+      StringAssert.Contains("alert(\"The search string is empty.\")", Host("sitecore/shell/default.aspx", "xmlcontrol=evveVanResults&state=active", "event=DoSearch&SearchBox="));
+    }
+
+    [Test]
+    public void IndexCommandRunsTheIndexerUpToTheLicenceCheck()
+    {
+      Assert.AreEqual("System.Security.SecurityException: No licence for the module SiteCore.evveVan is installed.\n", Host("--index"));
     }
 
     [Test]
@@ -109,9 +116,9 @@ namespace Tests
     }
 
     /// <summary>A results form loaded from its layout, as the Sheer page loads it.</summary>
-    private static evveVanResults ResultsForm()
+    private static evveVanResults ResultsForm(string query = "")
     {
-      SeoToolkitTests.Request("/sitecore/shell/default.aspx?xmlcontrol=evveVanResults&state=active");
+      SeoToolkitTests.Request("/sitecore/shell/default.aspx?xmlcontrol=evveVanResults&state=active" + query);
       var page = new ClientPage();
       HttpContext.Current.Handler = page;
       return (evveVanResults)page.LoadXmlControl("evveVanResults");
@@ -127,6 +134,21 @@ namespace Tests
       }
 
       Assert.AreEqual(4, ((GridPanel)typeof(evveVanResults).GetField("ResultsBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Columns);
+    }
+
+    [Test]
+    public void SearchButtonShowsTheResults()
+    {
+      SearchModuleTests.LicensedEngine.IndexFolder = SearchModuleTests.IndexPages();
+      SearchModuleTests.WithSetting("evveVanEngine", typeof(SearchModuleTests.LicensedEngine).AssemblyQualifiedName, () =>
+      {
+        evveVanResults form = ResultsForm("&SearchBox=green");
+        Sitecore.Context.ClientPage.IsEvent = true;
+        form.DoSearch();
+        string response = Sitecore.Context.ClientPage.ClientResponse.ToString();
+        StringAssert.Contains("Found 1 document for the query \\u0027green\\u0027", response);
+        StringAssert.Contains("\\u003ctd\\u003e1.\\u003c/td\\u003e", response);
+      });
     }
 
     [Test]

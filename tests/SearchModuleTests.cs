@@ -76,7 +76,7 @@ namespace Tests
       return folder;
     }
 
-    private static void WithSetting(string name, string value, Action action)
+    public static void WithSetting(string name, string value, Action action)
     {
       var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
       System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
@@ -206,6 +206,42 @@ namespace Tests
       Assert.IsFalse(engine.Supports("phonic"));
       Assert.IsTrue(engine.IsSearchTextValid("green tea"));
       Assert.IsFalse(engine.IsSearchTextValid("green*"));
+    }
+
+    /// <summary>The search engine from behind the licence check, as the factory creates a configured ISearch.</summary>
+    public class LicensedEngine : ISearch
+    {
+      public static string IndexFolder;
+      private readonly evveVanEngine engine = Engine();
+
+      public LicensedEngine()
+      {
+        this.engine.Index = IndexFolder;
+      }
+
+      public XmlDocument SearchResults => this.engine.SearchResults;
+
+      public string SearchEngine => this.engine.SearchEngine;
+
+      public XPathNavigator Search() => this.engine.Search();
+
+      public XPathNavigator Search(string text) => this.engine.Search(text);
+
+      public XPathNavigator Search(string text, Constants.Options options) => this.engine.Search(text, options);
+
+      public XPathNavigator Search(string text, Constants.Sort sort, string field) => this.engine.Search(text, sort, field);
+
+      public XPathNavigator Search(string text, Constants.Options options, Constants.Sort sort, string field) => this.engine.Search(text, options, sort, field);
+
+      public XPathNavigator Search(string text, Constants.Options options, int offset, int count, Constants.Sort sort, string field) => this.engine.Search(text, options, offset, count, sort, field);
+
+      public string[] GetSynopses(string pageUrl, string text, string cssClass, int length) => this.engine.GetSynopses(pageUrl, text, cssClass, length);
+
+      public object Implementation() => this.engine.Implementation();
+
+      public bool Supports(string feature) => this.engine.Supports(feature);
+
+      public bool IsSearchTextValid(string text) => this.engine.IsSearchTextValid(text);
     }
 
     public class EditCommand : Command

@@ -74,7 +74,7 @@ namespace Sitecore.Web.UI.Sheer
     protected override void OnInit(EventArgs e)
     {
       base.OnInit(e);
-      this.IsEvent = WebUtil.GetQueryString("event").Length > 0;
+      this.IsEvent = EventName.Length > 0;
       this.LoadXmlControl(WebUtil.GetQueryString("xmlcontrol"));
     }
 
@@ -82,7 +82,7 @@ namespace Sitecore.Web.UI.Sheer
     {
       base.OnLoad(e);
       this.Form.Load();
-      string name = WebUtil.GetQueryString("event");
+      string name = EventName;
       if (name.IndexOfAny(new[] { ':', '(' }) >= 0)
       {
         this.Form.HandleMessage(new Message(name));
@@ -91,6 +91,12 @@ namespace Sitecore.Web.UI.Sheer
       {
         this.Form.GetType().GetMethod(name, Type.EmptyTypes).Invoke(this.Form, null);
       }
+    }
+
+    /// <summary>The event that the request runs: posted, as Sitecore posts its events, or in the query.</summary>
+    private static string EventName
+    {
+      get { return HttpContext.Current.Request.Form["event"] ?? WebUtil.GetQueryString("event"); }
     }
 
     protected override void Render(HtmlTextWriter writer)
