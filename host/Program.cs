@@ -32,11 +32,11 @@ namespace Host
         return 0;
       }
 
-      Console.Write(Process(runner, args));
+      Console.WriteLine(Process(runner, args));
       string line;
       while (Console.IsInputRedirected && (line = Console.ReadLine()) != null)
       {
-        Console.Write(Process(runner, line.Split('\t')));
+        Console.WriteLine(Process(runner, line.Split('\t')));
       }
 
       return 0;

@@ -5,6 +5,7 @@ namespace Tests
   using System.IO;
   using System.Linq;
   using System.Reflection;
+  using System.Text.RegularExpressions;
   using System.Web;
   using System.Xml;
   using evveVan.Engine;
@@ -104,15 +105,64 @@ namespace Tests
     {
       using (var server = new PageServer("<html><head><title>Tea</title></head><body><p>Green tea and green tea.</p></body></html>"))
       {
-        string proxy = Host("SeoToolkit/Service/proxy.aspx", "url=" + HttpUtility.UrlEncode(server.Url + "page.html"));
+        string proxy = Host("seotoolkit/service/proxy.aspx", "url=" + HttpUtility.UrlEncode(server.Url + "page.html"));
         StringAssert.Contains("Content-Type: text/html; charset=utf-8", proxy);
         StringAssert.Contains("<html><head><base href='" + server.Url + "page.html' /><title>Tea</title>", proxy);
         StringAssert.EndsWith("localizationDictionary[\"URL_KEYWORDS\"] = \"URL keywords\";\n}</script>", proxy.TrimEnd());
 
-        StringAssert.EndsWith("[{\"term\": \"green tea\", \"count\": 2, \"density\": 66.67}], []]", Host("SeoToolkit/Service/keywords.aspx", string.Empty, "<html><body><p>Green tea and green tea.</p></body></html>").TrimEnd());
-        StringAssert.EndsWith("\nGreen tea and green tea.", Host("SeoToolkit/Service/page.aspx", string.Empty, "<html><body><p>Green tea and green tea.</p></body></html>").TrimEnd());
-        StringAssert.Contains("{controlID: 'c1', broken:false, reason:'", Host("SeoToolkit/Service/links.aspx", string.Empty, "<request><links><link controlID=\"c1\">" + server.Url + "</link></links></request>"));
+        StringAssert.EndsWith("[{\"term\": \"green tea\", \"count\": 2, \"density\": 66.67}], []]", Host("seotoolkit/service/keywords.aspx", string.Empty, "<html><body><p>Green tea and green tea.</p></body></html>").TrimEnd());
+        StringAssert.EndsWith("\nGreen tea and green tea.", Host("seotoolkit/service/page.aspx", string.Empty, "<html><body><p>Green tea and green tea.</p></body></html>").TrimEnd());
+        StringAssert.Contains("{controlID: 'c1', broken:false, reason:'", Host("seotoolkit/service/links.aspx", string.Empty, "<request><links><link controlID=\"c1\">" + server.Url + "</link></links></request>"));
       }
+    }
+
+    [Test]
+    public void LinkCheckIsFollowedUpToItsEnd()
+    {
+      using (var slow = new PageServer("<html></html>", 3000))
+      {
+        string links = Path.Combine(EngineTests.TempFolder(), "links.xml"), follow = Path.Combine(EngineTests.TempFolder(), "follow.xml");
+        File.WriteAllText(links, "<request><links><link controlID=\"slow\">" + slow.Url + "</link></links></request>");
+        var start = new ProcessStartInfo("mono", "bin/Host.exe seotoolkit/service/links.aspx \"\" " + links) { WorkingDirectory = Site, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true };
+        using (Process host = Process.Start(start))
+        {
+          string line = Response(host);
+          StringAssert.StartsWith("{\"links\": [], ", line, "the slow link is not checked yet");
+          File.WriteAllText(follow, "<request><jobID>" + Regex.Match(line, "\"jobID\": \"(\\d+)\"").Groups[1].Value + "</jobID></request>");
+          while (line.EndsWith("\"isFinishedCurrentJob\": \"false\"}"))
+          {
+            host.StandardInput.WriteLine("seotoolkit/service/links.aspx\t\t" + follow);
+            line = Response(host);
+          }
+
+          StringAssert.StartsWith("{\"links\": [{controlID: 'slow', broken:false, reason:'13 bytes'}]", line);
+          host.StandardInput.Close();
+          host.WaitForExit();
+        }
+      }
+    }
+
+    private static string Response(Process host)
+    {
+      string line;
+      while (!(line = host.StandardOutput.ReadLine()).Contains("jobID"))
+      {
+      }
+
+      return line;
+    }
+
+    [Test]
+    public void RibbonMessagesRunTheirCommandsAndRequestsRunTheSeoPipeline()
+    {
+      string form = "xmlcontrol=evveVanForm&ribbon=/sitecore/content/Applications/WebEdit/Ribbons/WebEdit&event=";
+      StringAssert.Contains("window.location.href = \"/sitecore/shell/default.aspx?xmlcontrol=evveVanForm&ribbon=%2fsitecore%2fcontent%2fApplications%2fWebEdit%2fRibbons%2fWebEdit&event=seo%3awebedit&sc_mode=edit\"", Host("sitecore/shell/default.aspx", form + "seo:webedit"));
+      StringAssert.Contains("window.open(\"/?sc_mode=edit\", '_blank')", Host("sitecore/shell/default.aspx", form + "system:webedit"));
+      StringAssert.Contains("scShowViews([])", Host("sitecore/shell/default.aspx", form + "seo:otherviews"));
+      StringAssert.Contains("No licence for the module Sitecore.SeoToolkit is installed.", Host("sitecore/shell/default.aspx", form + "item:analyze"));
+
+      StringAssert.Contains("Set-Cookie: sc_analyze=0; path=/", Host("seotoolkit/service/page.aspx", "sc_mode=preview", "<p>Tea</p>"));
+      StringAssert.Contains("No licence for the module Sitecore.SeoToolkit is installed.", Host("seotoolkit/service/page.aspx", "sc_mode=edit&sc_analyze=1", "<p>Tea</p>"));
     }
 
     /// <summary>A results form loaded from its layout, as the Sheer page loads it.</summary>

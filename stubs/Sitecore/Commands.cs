@@ -66,10 +66,18 @@ namespace Sitecore.Shell.Framework
     /// <summary>Runs the command registered under the message's name on the item.</summary>
     public static void Dispatch(Message message, Item item)
     {
+      Dispatch(message, new CommandContext { Items = new[] { item } });
+    }
+
+    /// <summary>Runs the command registered under the message's name, unless the getQueryState pipeline hides or disables it.</summary>
+    public static void Dispatch(Message message, CommandContext context)
+    {
       Command command = CommandManager.GetCommand(message.Name);
-      if (command != null)
+      var state = new Sitecore.Pipelines.GetQueryState.GetQueryStateArgs { CommandName = message.Name, CommandContext = context, CommandState = CommandState.Enabled };
+      Sitecore.Pipelines.CorePipeline.Run("getQueryState", state);
+      if (command != null && state.CommandState == CommandState.Enabled)
       {
-        command.Execute(new CommandContext { Items = new[] { item } });
+        command.Execute(context);
       }
     }
   }
@@ -147,6 +155,37 @@ namespace Sitecore.Shell.Applications.WebEdit.Commands
     {
       string views = string.Join(", ", OtherViewsRootItem.Children.Select(child => ClientResponse.Quote(child["Message"])));
       Context.ClientPage.ClientResponse.Eval("scShowViews([" + views + "])");
+    }
+  }
+}
+
+namespace Sitecore.Pipelines
+{
+  using System.Web;
+
+  /// <summary>Runs a pipeline: the processors registered in the settings as "pipeline:NAME" (type names separated by ';').</summary>
+  public static class CorePipeline
+  {
+    public static void Run(string name, object args)
+    {
+      foreach (string typeName in Configuration.Settings.GetSetting("pipeline:" + name).Split(new[] { ';' }, global::System.StringSplitOptions.RemoveEmptyEntries))
+      {
+        object processor = global::System.Activator.CreateInstance(global::System.Type.GetType(typeName.Trim(), true));
+        processor.GetType().GetMethod("Process").Invoke(processor, new[] { args });
+      }
+    }
+  }
+
+  /// <summary>Runs the httpRequestBegin pipeline at the start of each request, once its user is signed in.</summary>
+  public class HttpRequestBeginModule : IHttpModule
+  {
+    public void Init(HttpApplication application)
+    {
+      application.PostAuthenticateRequest += (sender, e) => CorePipeline.Run("httpRequestBegin", new HttpRequest.HttpRequestArgs());
+    }
+
+    public void Dispose()
+    {
     }
   }
 }

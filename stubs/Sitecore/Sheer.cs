@@ -15,6 +15,8 @@ namespace Sitecore.Web.UI.Sheer
   /// <summary>
   /// The Sheer page: it loads the XML control named by the xmlcontrol query value (Name.xml under the site, Sitecore's
   /// format), binds its controls to the code beside, runs it, and runs the method or message named by the event query value.
+  /// A message that the form does not handle runs the command registered under its name, sent from the ribbon named by the
+  /// ribbon query value (an item path).
   /// </summary>
   public class ClientPage : System.Web.UI.Page
   {
@@ -83,9 +85,13 @@ namespace Sitecore.Web.UI.Sheer
       base.OnLoad(e);
       this.Form.Load();
       string name = EventName;
-      if (name.IndexOfAny(new[] { ':', '(' }) >= 0)
+      if (name.IndexOfAny(new[] { ':', '(' }) >= 0 && this.Form.GetType().GetMethod("HandleMessage").DeclaringType != typeof(BaseForm))
       {
         this.Form.HandleMessage(new Message(name));
+      }
+      else if (name.IndexOfAny(new[] { ':', '(' }) >= 0)
+      {
+        Sitecore.Shell.Framework.Dispatcher.Dispatch(new Message(name), new Sitecore.Shell.Framework.Commands.CommandContext { RibbonSourceUri = new Sitecore.Data.ItemUri { Path = WebUtil.GetQueryString("ribbon") } });
       }
       else if (name.Length > 0)
       {
