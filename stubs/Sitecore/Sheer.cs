@@ -85,13 +85,16 @@ namespace Sitecore.Web.UI.Sheer
       base.OnLoad(e);
       this.Form.Load();
       string name = EventName;
-      if (name.IndexOfAny(new[] { ':', '(' }) >= 0 && this.Form.GetType().GetMethod("HandleMessage").DeclaringType != typeof(BaseForm))
+      if (name.IndexOfAny(new[] { ':', '(' }) >= 0)
       {
-        this.Form.HandleMessage(new Message(name));
-      }
-      else if (name.IndexOfAny(new[] { ':', '(' }) >= 0)
-      {
-        Sitecore.Shell.Framework.Dispatcher.Dispatch(new Message(name), new Sitecore.Shell.Framework.Commands.CommandContext { RibbonSourceUri = new Sitecore.Data.ItemUri { Path = WebUtil.GetQueryString("ribbon") } });
+        if (this.Form.GetType().GetMethod("HandleMessage").DeclaringType != typeof(BaseForm))
+        {
+          this.Form.HandleMessage(new Message(name));
+        }
+        else
+        {
+          Sitecore.Shell.Framework.Dispatcher.Dispatch(new Message(name), new Sitecore.Shell.Framework.Commands.CommandContext { RibbonSourceUri = new Sitecore.Data.ItemUri { Path = WebUtil.GetQueryString("ribbon") } });
+        }
       }
       else if (name.Length > 0)
       {
