@@ -198,6 +198,9 @@ namespace Tests
         string response = Sitecore.Context.ClientPage.ClientResponse.ToString();
         StringAssert.Contains("Found 1 document for the query \\u0027green\\u0027", response);
         StringAssert.Contains("\\u003ctd\\u003e1.\\u003c/td\\u003e", response);
+
+        typeof(evveVanResults).GetMethod("DoSearch", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { "green <i>tea</i>", 0, 0 });
+        StringAssert.Contains("for the query \\u0027green &lt;i&gt;tea&lt;/i&gt;\\u0027", Sitecore.Context.ClientPage.ClientResponse.ToString());
       });
     }
 

@@ -190,6 +190,9 @@ namespace Tests
       CollectionAssert.AreEqual(new[] { "coffee.htm" }, Urls(engine));
       engine.Search("tea", 0, 1, 5, Constants.Sort.Descending, string.Empty);
       Assert.AreEqual(2, engine.SearchResults.SelectNodes("/sitecore/result/item").Count, "offset 1 of three documents");
+      engine.Stemming = true;
+      engine.Search("tea");
+      Assert.IsTrue(engine.Stemming, "a search keeps the stemming that was set");
     }
 
     private static string[] Urls(evveVanEngine engine)

@@ -144,6 +144,10 @@ namespace Tests
       StringAssert.StartsWith("{\"links\": [], \"jobID\": \"", answer);
       StringAssert.DoesNotContain("\"jobID\": \"-5\"", answer);
       StringAssert.EndsWith("\"isFinishedCurrentJob\": \"true\"}", answer);
+
+      var answers = new string[10000];
+      System.Threading.Tasks.Parallel.For(0, answers.Length, i => answers[i] = new LinksService("<request><links /></request>").Respond());
+      Assert.AreEqual(answers.Length, answers.Distinct().Count(), "requests at the same time each get a job of their own");
     }
 
     [Test]

@@ -1485,7 +1485,7 @@ internal unsafe partial class Module1
 
 	internal static bool HasSearchIndexes(dtsSearchFilter* a)
 	{
-		return dtsSF_GetIndexCount(*(void**)a) >= 0;
+		return dtsSF_GetIndexCount(*(void**)a) > 0;
 	}
 
 	internal static int IsSearchFilterSet(dtsSearchFilter* a)

@@ -403,7 +403,7 @@ namespace Sitecore.Modules.evveVan.Core
           searchRequest = searchRequest.Replace("**", "*");
         }
 
-        m_job.SearchFlags = SearchFlags.dtsSearchReturnScores | SearchFlags.dtsSearchDelayFilePosting | SearchFlags.dtsSearchPositionalScoring;
+        m_job.SearchFlags = (m_job.SearchFlags & (SearchFlags.dtsSearchStemming | SearchFlags.dtsSearchPhonic | SearchFlags.dtsSearchNaturalLanguage)) | SearchFlags.dtsSearchReturnScores | SearchFlags.dtsSearchDelayFilePosting | SearchFlags.dtsSearchPositionalScoring;
 
         if ((Options & Constants.Options.AllWords) == Constants.Options.AllWords)
         {

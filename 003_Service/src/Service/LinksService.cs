@@ -47,14 +47,20 @@ namespace Sitecore.SeoToolkit.Service
                 currentJobId = int.Parse(jobIdNode.FirstChild.Value);
             }
 
-            if (currentJobId == -1 || !jobsDict.ContainsKey(currentJobId))
+            Job job;
+            lock (jobsDict)
             {
-                Job newJob = new Job(requestDataDocument);
-                currentJobId = newJob.Id;
-                jobsDict.Add(newJob.Id, newJob);
+                if (currentJobId == -1 || !jobsDict.ContainsKey(currentJobId))
+                {
+                    Job newJob = new Job(requestDataDocument);
+                    currentJobId = newJob.Id;
+                    jobsDict[newJob.Id] = newJob;
+                }
+
+                job = jobsDict[currentJobId];
             }
 
-            JobInfo ji = jobsDict[currentJobId].ProcessedJobInfo;
+            JobInfo ji = job.ProcessedJobInfo;
             responseData = ji.LinksList;
             isFinishedCurrentJob = ji.IsFinishedJob;
         }

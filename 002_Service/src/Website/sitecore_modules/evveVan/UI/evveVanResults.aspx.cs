@@ -150,7 +150,7 @@ namespace Sitecore.Modules.evveVan.UI
         list.Count.ToString(), 
         list.Count == 1 ? ResourceManager.Localize("SEARCH_RESULT_DOCUMENT") : ResourceManager.Localize("SEARCH_RESULT_DOCUMENTS"),
         ResourceManager.Localize("SEARCH_RESULT_QUERY"),
-        searchStr);
+        HttpUtility.HtmlEncode(searchStr));
 
 			string navigator = this.GetNavigator(list.Count, startPageNumber, curRecordNumber, query.ToString());
 			this.TopPaging.Text = navigator;
