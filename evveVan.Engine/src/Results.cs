@@ -77,7 +77,7 @@ namespace evveVan.Engine
 	{
 		public SearchReportJob()
 		{
-			this.fpu = new JobErrorInfo();
+			this.m_errors = new JobErrorInfo();
 			ApiObjectCounter.OnCreate(ApiObjectCounter.ApiObjectType.otSearchReportJob);
 		}
 		public unsafe void SetResults(SearchResults results)
@@ -100,9 +100,9 @@ namespace evveVan.Engine
 			{
 				Module1.dtsReport_Execute(this.m_job, this);
 			}
-			this.fpu.Copy(errors);
+			this.m_errors.Copy(errors);
 			Module1.DeleteErrorInfo(errors, 1u);
-			return this.fpu.Count == 0;
+			return this.m_errors.Count == 0;
 		}
 		protected unsafe override void DisposeUnmanagedItems()
 		{
@@ -188,7 +188,7 @@ namespace evveVan.Engine
 		}
 		protected unsafe void afterList()
 		{
-			this.fsy = Module1.GetWordListCount(this.m_builder);
+			this.m_count = Module1.GetWordListCount(this.m_builder);
 			this.m_nthWordNum = 0;
 		}
 		protected unsafe void gotoWord(int whichWord)
