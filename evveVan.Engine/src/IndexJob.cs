@@ -43,8 +43,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionAdd;
-				return result;
+				return this.actionAdd;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -57,8 +56,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionCompress;
-				return result;
+				return this.actionCompress;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -71,8 +69,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionCreate;
-				return result;
+				return this.actionCreate;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -85,8 +82,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionRemoveDeleted;
-				return result;
+				return this.actionRemoveDeleted;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -99,8 +95,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionRemoveListed;
-				return result;
+				return this.actionRemoveListed;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -113,8 +108,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionVerify;
-				return result;
+				return this.actionVerify;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -127,8 +121,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.actionMerge;
-				return result;
+				return this.actionMerge;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -141,8 +134,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.createAccentSensitive;
-				return result;
+				return this.createAccentSensitive;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -155,8 +147,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.createCaseSensitive;
-				return result;
+				return this.createCaseSensitive;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -169,8 +160,7 @@ namespace evveVan.Engine
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = this.createRelativePaths;
-				return result;
+				return this.createRelativePaths;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set

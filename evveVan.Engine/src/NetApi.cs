@@ -107,8 +107,8 @@ namespace  evveVan.Engine {
    }
   }
 
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-   if (a) {
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+   if (disposing) {
     DisposeAllItems();
    } else {
     DisposeFinalItems();
@@ -137,7 +137,7 @@ namespace std {
  internal struct NativeRecordA
  {
   [SpecialName]
-  public unsafe static void AssignValue(NativeRecordA* A1, NativeRecordA* A2) { Module1.CopyBuffer(A1, A2); }
+  public unsafe static void AssignValue(NativeRecordA* target, NativeRecordA* source) { Module1.CopyBuffer(target, source); }
  }
 
  [System.Runtime.CompilerServices.NativeCppClass]
@@ -145,7 +145,7 @@ namespace std {
  [Microsoft.VisualC.DebugInfoInPDB]
  internal struct NativeRecordB {
   [SpecialName]
-  public unsafe static void AssignValue(NativeRecordB* A1, NativeRecordB* A2) { Module1.CopyLocale(A1, A2); }
+  public unsafe static void AssignValue(NativeRecordB* target, NativeRecordB* source) { Module1.CopyLocale(target, source); }
  }
 }
 
@@ -165,8 +165,8 @@ namespace evveVan.Engine {
   public int MinorVersion { get { return m_minorVersion; } }
   public int Build { get { return m_build; } }
 
- protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-  if (a) {
+ protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+  if (disposing) {
    OnDestroy();
   }
  }
@@ -219,10 +219,8 @@ public void Dispose() {
     m_count = 0;
     return;
    }
-   int p = Module1.GetErrorCount( pInfo );
-   m_count = p;
-   int num = p;
-   MessageCodeTable = new int[num];
+   m_count = Module1.GetErrorCount( pInfo );
+   MessageCodeTable = new int[m_count];
 
    MessageTable = new StringCollection();
    Arg1Table = new StringCollection();
@@ -255,70 +253,55 @@ public void Dispose() {
   public unsafe void setImplementation( DSearchResults *res ) {
    DSearchResults *ptr = m_results;
    if ( null != ptr ) {
-	DSearchResults *ptr2 = ptr;
 	m_results = null;
-	DSearchResults *ptr3 = ptr2;
-	if ( null != ptr3 ) {
-	 Module1.DestroySearchResults( ptr3 );
-	 Module1.delete( ptr3 );
-	}
+	Module1.DestroySearchResults( ptr );
+	Module1.delete( ptr );
    }
    m_results = res;
   }
 
   public unsafe void Empty()
   {
-   DSearchResults *ptr2;
    {
-	DSearchResults *ptr_tmp_1;
+	DSearchResults *results;
 	DSearchResults *ptr = (DSearchResults*)Module1.@new( 944ul );
-	bool pass2 = false; 
+	bool constructed = false; 
 	try {
 	 if ( null != ptr ) {
-	  ptr_tmp_1 = Module1.ConstructSearchResults( ptr, 0x100, 0 );
-	  pass2 = true;
+	  results = Module1.ConstructSearchResults( ptr, 0x100, 0 );
+	  constructed = true;
 	 }
 	 else {
-	  ptr_tmp_1 = null;
-	  pass2 = true;
+	  results = null;
+	  constructed = true;
 	 }
 	} finally {
-	 if ( !pass2 ) {
+	 if ( !constructed ) {
 	  Module1.delete( (void*)ptr );
 	 }
 	}
-	ptr2 = ptr_tmp_1;
-	DSearchResults *ptr4 = m_results;
-	if ( null != ptr4 ) {
-	 DSearchResults *ptr5 = ptr4;
+	DSearchResults *old = m_results;
+	if ( null != old ) {
 	 m_results = null;
-	 DSearchResults *ptr6 = ptr5;
-	 if ( null != ptr6 ) {
-	  Module1.DestroySearchResults( ptr6 );
-	  Module1.delete( ptr6 );
-	 }
+	 Module1.DestroySearchResults( old );
+	 Module1.delete( old );
 	}
-	m_results = ptr2;
+	m_results = results;
    }
   }
 
   private unsafe void deleteResults()
   {
-   DSearchResults *ptr2;
    DSearchResults *ptr = m_results;
    if ( null != ptr ) {
-	DSearchResults *ptr3 = ptr;
 	m_results = null;
-	ptr2 = ptr3;
-	if ( null != ptr2 ) {
-	 Module1.DestroySearchResults( ptr2 );
-	 Module1.delete( ptr2 );
-	}
+	Module1.DestroySearchResults( ptr );
+	Module1.delete( ptr );
    }
   }
 
-  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-  if (a) {
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+  if (disposing) {
    try {
     OnDestroy();
     return;
@@ -426,30 +409,28 @@ public class ExtractionOptions
   private unsafe void makeJob() {
    if ( m_convertJob == null ) {
     {
-	 DFileConvertJob *ptr_tmp_1;
 	 CInternalApiConvertJob *ptr = (CInternalApiConvertJob*)Module1.@new( 0x1180ul );
-	 bool pass2 = false;
+	 bool constructed = false;
 	 try {
 	  if ( null != ptr ) {
-	   ptr_tmp_1 = (DFileConvertJob*)Module1.ConstructConvertJob( ptr );
-	   pass2 = true;
+	   m_convertJob = (DFileConvertJob*)Module1.ConstructConvertJob( ptr );
+	   constructed = true;
 	  }
 	  else {
-	   ptr_tmp_1 = null;
-	   pass2 = true;
+	   m_convertJob = null;
+	   constructed = true;
 	  }
 	 } finally {
-	  if ( !pass2 ) {
+	  if ( !constructed ) {
 	   Module1.delete( (void*)ptr );
 	  }
 	 }
-	 m_convertJob = ptr_tmp_1;
     }
    }
   }
 
-  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-   if (a) {
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+   if (disposing) {
     try {
      OnDestroy();
      return;
@@ -512,22 +493,22 @@ struct GcHandleHolder
  private long m_handle;
 
  [SpecialName]
- public static unsafe void CopyHandle(GcHandleHolder* A1, GcHandleHolder* A2){
+ public static unsafe void CopyHandle(GcHandleHolder* target, GcHandleHolder* source){
   IntPtr ftarget;
   IntPtr fsrc;
-  ftarget = new IntPtr(*(long*)A2);
+  ftarget = new IntPtr(*(long*)source);
   GCHandle fworking_target = (GCHandle) ftarget;
  
   fsrc = (IntPtr)GCHandle.Alloc(fworking_target.Target);
-  *(long*)A1 = (long)fsrc;  
+  *(long*)target = (long)fsrc;  
 }
 
  [SpecialName]
- public static unsafe void ReleaseHandle( GcHandleHolder* A1 ){
-  IntPtr ftarget = new IntPtr(*(long*)A1);
+ public static unsafe void ReleaseHandle( GcHandleHolder* target ){
+  IntPtr ftarget = new IntPtr(*(long*)target);
   GCHandle fworking_target = (GCHandle)ftarget;
   fworking_target.Free();
-  *(long*)A1 = 0L;
+  *(long*)target = 0L;
  }
 }
 
@@ -540,21 +521,21 @@ struct GcHandleGuard
  private long m_handle;
 
  [SpecialName]
- public static unsafe void CopyHandle(GcHandleGuard*A1, GcHandleGuard*A2) {
+ public static unsafe void CopyHandle(GcHandleGuard*target, GcHandleGuard*source) {
   IntPtr ftarget;
   IntPtr fsrc;
-  ftarget = new IntPtr(*(long*)A2);
+  ftarget = new IntPtr(*(long*)source);
   GCHandle fworking_target = (GCHandle)ftarget;
   fsrc = (IntPtr)GCHandle.Alloc(fworking_target.Target);
-  *(long*)A1 = (long)fsrc;  
+  *(long*)target = (long)fsrc;  
 }
 
  [SpecialName]
- public static unsafe void ReleaseHandle(GcHandleGuard*A1) {
-  IntPtr ftarget = new IntPtr( *(long*)A1);
+ public static unsafe void ReleaseHandle(GcHandleGuard*target) {
+  IntPtr ftarget = new IntPtr( *(long*)target);
   GCHandle fworking_target = (GCHandle)ftarget;
   fworking_target.Free();
-  *(long*)A1 = 0L;
+  *(long*)target = 0L;
  }
 }
 
@@ -593,38 +574,35 @@ namespace evveVan.Engine
 
   public unsafe NetJobBase( SByte *aName)
   {
-   bool pass2 = false;
+   bool initialized = false;
    try {
     bExecuting = false;
     this.name = aName;
 	dtsErrorInfo *errinfo;
-	JobErrorInfo Errors2 = new JobErrorInfo();
-	m_errors = Errors2;
+	m_errors = new JobErrorInfo();
     pJob = null;
     pOptions = null;
     {
-     dtsErrorInfo *errinfo_tmp_1;
 	 errinfo = (dtsErrorInfo*)Module1.@new( 0x78ul );
-	 bool pass3 = false;
+	 bool constructed = false;
 	 try {
 	  if ( null != errinfo ) {
-	   errinfo_tmp_1 = Module1.ConstructErrorInfo( errinfo, 0x64, 0x2000 );
-	   pass3 = true;
+	   pErrorInfo = Module1.ConstructErrorInfo( errinfo, 0x64, 0x2000 );
+	   constructed = true;
 	  }
 	  else {
-	   errinfo_tmp_1 = null;
-	   pass3 = true;
+	   pErrorInfo = null;
+	   constructed = true;
 	  }
 	 } finally {
-	  if ( !pass3 ) {
+	  if ( !constructed ) {
 	   Module1.delete( (void*)errinfo );
 	  }
 	 }
-	 pErrorInfo = errinfo_tmp_1;
     }
-	pass2 = true;
+	initialized = true;
    } finally {
-	if ( !pass2 ) {
+	if ( !initialized ) {
 	 base.Dispose( true );
 	}
    }
@@ -641,8 +619,8 @@ namespace evveVan.Engine
   protected bool IsThreadDoneImp()
    { return IsThreadDoneWaitImp( 0 ); }
 
-  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-   if (a) {
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+   if (disposing) {
     try {
      return;
     } finally {
@@ -674,8 +652,8 @@ public partial class IndexCache : DisposableObject
    DisposeUnmanagedItems();
   }
 
-protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-  if (a) {
+protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+  if (disposing) {
    try {
     OnDestroy();
     return;
