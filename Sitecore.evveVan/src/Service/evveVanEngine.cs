@@ -378,9 +378,7 @@ namespace Sitecore.Modules.evveVan.Core
           resultNode.Attributes["totalhits"].Value = totalHits.ToString();
         }
 
-        XmlDocument doc = packet.XmlDocument;
-
-        return doc;
+        return packet.XmlDocument;
       }
 
       /// <summary>

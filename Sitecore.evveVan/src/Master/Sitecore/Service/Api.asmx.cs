@@ -23,8 +23,7 @@ namespace Sitecore.Modules.evveVan.Api
       if (se != null && SearchText != null && SearchText != String.Empty)
       {
         se.Search(SearchText, 0, Offset, Count, Constants.Sort.Descending, String.Empty);
-        XmlDocument xml = se.SearchResults;
-        return xml;
+        return se.SearchResults;
       }
       return null;
     }

@@ -278,7 +278,7 @@ namespace Sitecore.Modules.evveVan.UI
 
 			for (; i < pageNumber; i++)
 			{
-				string cssClass = i == (curRecordNumber / 10) ? "scNavigatorActiveItem\" style=\"color:activecaption" : "scNavigatorItem";
+				string cssClass = i == (curRecordNumber / RecordsPerPage) ? "scNavigatorActiveItem\" style=\"color:activecaption" : "scNavigatorItem";
 				retStr.Append(isElementExist ? "|" : string.Empty);
 				retStr.Append("<a href=\"" + query + "&startPageNumber=" + startPageNumber + "&offset=" + (i * RecordsPerPage).ToString() + "\" class=\"" + cssClass + "\"> " + (i + 1) + " </a>");
 				isElementExist = true;
