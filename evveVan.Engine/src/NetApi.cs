@@ -54,9 +54,8 @@ class ApiObjectCounter
 namespace  evveVan.Engine {
  class Converters {
   public static unsafe string MakeNetString( SByte *s ) {
-   String res = null;
    if ( null == s ) {
-	return res;
+	return null;
    }
    return Module1.ToManagedString( s );
   }
