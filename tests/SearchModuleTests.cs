@@ -190,6 +190,11 @@ namespace Tests
       CollectionAssert.AreEqual(new[] { "coffee.htm" }, Urls(engine));
       engine.Search("tea", 0, 1, 5, Constants.Sort.Descending, string.Empty);
       Assert.AreEqual(2, engine.SearchResults.SelectNodes("/sitecore/result/item").Count, "offset 1 of three documents");
+      engine.Search("tea", 0, 1, -1, Constants.Sort.Descending, string.Empty);
+      Assert.AreEqual(2, engine.SearchResults.SelectNodes("/sitecore/result/item").Count, "a count of -1 gives all from the offset");
+      Assert.AreEqual((SearchFlags)0, ((SearchJob)engine.Implementation()).SearchFlags & SearchFlags.dtsSearchPositionalScoring, "not ranked");
+      engine.Search("tea", Constants.Options.Ranked);
+      Assert.AreEqual(SearchFlags.dtsSearchPositionalScoring, ((SearchJob)engine.Implementation()).SearchFlags & SearchFlags.dtsSearchPositionalScoring);
       engine.Stemming = true;
       engine.Search("tea");
       Assert.IsTrue(engine.Stemming, "a search keeps the stemming that was set");

@@ -269,7 +269,7 @@ namespace Sitecore.Modules.evveVan.Core
 
         int totalHits = 0;
         bool allowDublicates = Settings.AllowDublicates;
-        for (int i = Offset; ((i < SearchResults.Count) && (i < (Offset + Count))); i++)
+        for (int i = Offset; ((i < SearchResults.Count) && (i - Offset < Count)); i++)
         {
           SearchResults.GetNthDoc(i);
 
@@ -314,7 +314,7 @@ namespace Sitecore.Modules.evveVan.Core
           if (evveVanSettings.evveVanSynopsis)
           {
             packet.StartElement("synopsis");
-                        packet.SetValue(item.Synopsis ?? item.Synopsis, false);
+                        packet.SetValue(item.Synopsis ?? string.Empty, false);
             packet.EndElement();
             
             if (item.Synopsis != null && item.Synopsis != string.Empty)
@@ -401,7 +401,7 @@ namespace Sitecore.Modules.evveVan.Core
           searchRequest = searchRequest.Replace("**", "*");
         }
 
-        m_job.SearchFlags = (m_job.SearchFlags & (SearchFlags.dtsSearchStemming | SearchFlags.dtsSearchPhonic | SearchFlags.dtsSearchNaturalLanguage)) | SearchFlags.dtsSearchReturnScores | SearchFlags.dtsSearchDelayFilePosting | SearchFlags.dtsSearchPositionalScoring;
+        m_job.SearchFlags = (m_job.SearchFlags & (SearchFlags.dtsSearchStemming | SearchFlags.dtsSearchPhonic | SearchFlags.dtsSearchNaturalLanguage)) | SearchFlags.dtsSearchReturnScores | SearchFlags.dtsSearchDelayFilePosting;
 
         if ((Options & Constants.Options.AllWords) == Constants.Options.AllWords)
         {
