@@ -109,6 +109,7 @@ namespace Tests
         StringAssert.Contains("Content-Type: text/html; charset=utf-8", proxy);
         StringAssert.Contains("<html><head><base href='" + server.Url + "page.html' /><title>Tea</title>", proxy);
         StringAssert.EndsWith("localizationDictionary[\"URL_KEYWORDS\"] = \"URL keywords\";\n}</script>", proxy.TrimEnd());
+        StringAssert.Contains("<base href='" + server.Url + "page.html?p=$0' />", Host("seotoolkit/service/proxy.aspx", "url=" + HttpUtility.UrlEncode(server.Url + "page.html?p=$0")));
 
         StringAssert.EndsWith("[{\"term\": \"green tea\", \"count\": 2, \"density\": 66.67}], []]", Host("seotoolkit/service/keywords.aspx", string.Empty, "<html><body><p>Green tea and green tea.</p></body></html>").TrimEnd());
         StringAssert.EndsWith("\nGreen tea and green tea.", Host("seotoolkit/service/page.aspx", string.Empty, "<html><body><p>Green tea and green tea.</p></body></html>").TrimEnd());

@@ -126,7 +126,10 @@ namespace Sitecore.SeoToolkit.Service
 
                 try
                 {
-                    html = new System.Net.WebClient().DownloadString(url);
+                    using (var client = new System.Net.WebClient())
+                    {
+                        html = client.DownloadString(url);
+                    }
                 }
                 catch (System.Net.WebException ex)
                 {

@@ -26,7 +26,7 @@ namespace Sitecore.SeoToolkit.Service
       if (!string.IsNullOrEmpty(this.html))
       {
         this.html = Regex.Replace(
-          this.html, "<head>", string.Format("<head><base href='{0}' />", url), RegexOptions.IgnoreCase);
+          this.html, "<head>", string.Format("<head><base href='{0}' />", url.Replace("$", "$$")), RegexOptions.IgnoreCase);
       }
 
       Control extender = page.LoadControl("/SeoToolkit/UI/Extender.ascx");
