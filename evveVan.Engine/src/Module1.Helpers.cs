@@ -1495,7 +1495,7 @@ internal unsafe partial class Module1
 
 	internal static DWString* AppendWideCharFromByte(DWString* a, sbyte c)
 	{
-		AppendWideCharCore(a, (char)c);
+		AppendWideCharCore(a, (char)(byte)c);
 		return a;
 	}
 
